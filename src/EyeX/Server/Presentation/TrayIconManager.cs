@@ -51,7 +51,7 @@ namespace Tobii.EyeX.Server.Presentation
             _attentiveIcon = CreateIcon(AttentiveIconPath);
             _greetingIcon = CreateIcon(GreetingIconPath);
 
-            _notifyIcon.Icon = _disabledIcon;
+            ToInactive();
         }
 
         /// <summary>
@@ -144,8 +144,13 @@ namespace Tobii.EyeX.Server.Presentation
                 }
             }
 
-
-            return Icon.FromHandle(ediItemIconBmp.GetHicon());
+            // The returned Icon is a copy that owns its own handle, so the handle made from the
+            // bitmap and the bitmap itself are released here.
+            var iconHandle = ediItemIconBmp.GetHicon();
+            var icon = (Icon)Icon.FromHandle(iconHandle).Clone();
+            NativeMethods.DestroyIcon(iconHandle);
+            ediItemIconBmp.Dispose();
+            return icon;
         }
 
 
@@ -184,7 +189,10 @@ namespace Tobii.EyeX.Server.Presentation
         {
             // SmallIconSize makes the Icon constructor pick the image in the .ico file closest to
             // the system small icon size.
-            return new Icon(GetResourceStream(path).Stream, SystemInformation.SmallIconSize);
+            using (var stream = GetResourceStream(path).Stream)
+            {
+                return new Icon(stream, SystemInformation.SmallIconSize);
+            }
         }
 
         private static System.Windows.Resources.StreamResourceInfo GetResourceStream(String resource)
