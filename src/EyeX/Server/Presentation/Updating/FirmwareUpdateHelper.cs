@@ -6,18 +6,17 @@ using Tobii.EyeX.Framework.States;
 namespace Tobii.EyeX.Server.Presentation.Updating {
     public static class FirmwareUpdateHelper {
         public static FirmwareUpdateInformation FromPropertyBag(IPropertyBag propertyBag) {
-            var ledgeInfo = new FirmwareUpdateInformation {
+            return new FirmwareUpdateInformation {
                 State = propertyBag.GetValue<FirmwareUpdateInformation.UpdateState>("State"),
                 ProcessMessage = propertyBag.GetValue<string>("ProcessMessage"),
                 CurrentVersion = propertyBag.GetValue<string>("CurrentVersion"),
                 UpgradeVersion = propertyBag.GetValue<string>("UpgradeVersion"),
                 NonTransientState = propertyBag.GetValue<FirmwareUpdateInformation.NonTransientUpdateState>("NonTransientState")
             };
-            return ledgeInfo;
         }
 
         public static FirmwareUpdateInformation FromStateBag(IStateBag stateBag) {
-            var propertyBag = ((object)stateBag).ToPropertyBag(false, false, false).GetValue<IPropertyBag>("Data");
+            var propertyBag = stateBag.ToPropertyBag(false, false, false).GetValue<IPropertyBag>("Data");
             return FromPropertyBag(propertyBag);
         }
     }
